@@ -66,10 +66,10 @@ public class Player : MonoBehaviour
 			scoreMultiplier++;
 			multiLabel.GetComponent<Animator>().SetBool("Add", true);
 			StartCoroutine(disableAnimation());
-			// Below 11 the clip index is the multiplier plus one, reaching 11 at x10, so comboClip
-			// needs at least 12 entries. From 11 up, index 10 is used.
+			// Below 11 the clip index is the multiplier minus one, so x2..x10 play clips 1..9 and
+			// comboClip needs 11 entries. From 11 up, index 10 is used.
 			if(scoreMultiplier < 11){
-				GetComponent<AudioSource>().PlayOneShot(comboClip[scoreMultiplier + 1],0.2f);
+				GetComponent<AudioSource>().PlayOneShot(comboClip[scoreMultiplier - 1],0.2f);
 			}else if(scoreMultiplier >= 11){
 				GetComponent<AudioSource>().PlayOneShot(comboClip[10],0.2f);
 			}

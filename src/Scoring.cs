@@ -40,7 +40,7 @@ public class Scoring : MonoBehaviour {
 	 /// <summary>
 	 /// Waits timer seconds, then makes the object hittable again.
 	 /// </summary>
-	 public IEnumerator reActivate(){
+	 public IEnumerator reActivate(float timer){
 		yield return new WaitForSeconds(timer);
 		hitted = false;
 		normal = true;
