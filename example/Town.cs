@@ -108,7 +108,7 @@ public static class Town {
 			else Engine.held.Add(word);
 		}
 		for (; frames > 0; frames--) Engine.Frame();
-		var hud = Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Text>()).Where(t => t.enabled).Select(t => t.text);
+		var hud = Engine.Live().SelectMany(g => g.components.OfType<Text>()).Where(t => t.enabled).Select(t => t.text);
 		System.Console.WriteLine(Time.time.ToString("F2", CultureInfo.InvariantCulture) + "s player " + GameObject.Find("Player").transform.position + " | " + string.Join(" | ", hud));
 	}
 

@@ -67,7 +67,7 @@ namespace UnityEngine {
 			last = new HashSet<string>(held);
 		}
 
-		internal static IEnumerable<GameObject> Live() => scene.Where(g => g.activeInHierarchy);
+		public static IEnumerable<GameObject> Live() => scene.Where(g => g.activeInHierarchy);
 
 		static List<MonoBehaviour> Behaviours(System.Func<MonoBehaviour, bool> which) =>
 			Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(which).ToList();
