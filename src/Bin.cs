@@ -28,8 +28,8 @@ public class Bin : MonoBehaviour {
 	}
 
 	public void playSound(AudioClip[] clip){
-		// Only the first slot is checked, so a null first clip silences the bin.
-		if(clip[0] != null){
+		// An empty array or a null first clip silences the bin.
+		if(clip.Length > 0 && clip[0] != null){
 			int i = UnityEngine.Random.Range(0, clip.Length);
 			GetComponent<AudioSource>().PlayOneShot(clip[i],0.5F);
 		}

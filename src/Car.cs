@@ -15,7 +15,7 @@ public class Car : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(agent.remainingDistance < 0.5f){
+		if(!agent.pathPending && agent.remainingDistance < 0.5f){
 			goToNextPoint();
 		}
 

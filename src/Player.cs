@@ -90,7 +90,7 @@ public class Player : MonoBehaviour
 	}
 
 	public void playSound(AudioClip[] clip, float volume){
-		if(clip[0] != null){
+		if(clip.Length > 0 && clip[0] != null){
 			int i = UnityEngine.Random.Range(0, clip.Length);
 			GetComponent<AudioSource>().PlayOneShot(clip[i],volume);
 		}

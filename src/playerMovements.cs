@@ -160,7 +160,7 @@ public class playerMovements : MonoBehaviour {
 
 	void Update () {
 		if(toggleRun && grounded && Input.GetButtonDown("Run")){
-			speed = walkSpeed;
+			speed = (speed == runSpeed) ? walkSpeed : runSpeed;
 		}
 
 		if(Input.GetKeyDown(KeyCode.C)){
@@ -178,7 +178,7 @@ public class playerMovements : MonoBehaviour {
 	}
 
 	public void playSound(){
-		if(jumpClip[0] != null){
+		if(jumpClip.Length > 0 && jumpClip[0] != null){
 			int i = UnityEngine.Random.Range(0, jumpClip.Length);
 			GetComponent<AudioSource>().PlayOneShot(jumpClip[i]);
 		}

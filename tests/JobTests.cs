@@ -87,6 +87,10 @@ public class JobTests {
 		Assert.Equal(1, At("Player").y, 3);
 		Assert.Equal(1, Count("Ouch! Fell 11 units!"));
 		Assert.DoesNotContain("sound: jump", Heard);
+		Get<playerMovements>("Player").toggleRun = true;
+		Play("1 Run");
+		Play("50 Horizontal=1");
+		Assert.Equal(28, At("Player").x, 1);
 	}
 
 	[Fact]

@@ -118,6 +118,7 @@ namespace UnityEngine {
 				var body = g.GetComponent<Rigidbody>();
 				if (body) g.transform.position += body.velocity * Time.deltaTime;
 				var agent = g.GetComponent<NavMeshAgent>();
+				if (agent && agent.enabled) agent.pending = false;
 				if (agent && agent.enabled && agent.remainingDistance > 0) {
 					var left = agent.destination - g.transform.position;
 					float reach = agent.speed * Time.deltaTime;

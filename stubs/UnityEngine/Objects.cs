@@ -161,13 +161,17 @@ namespace UnityEngine {
 		public float speed = 3.5f;
 		Vector3 target;
 		bool hasTarget;
+		// A new destination's path is computed in the next physics step; until then the distance reads 0.
+		internal bool pending;
+
+		public bool pathPending => pending;
 
 		public Vector3 destination {
 			get { return target; }
-			set { target = value; hasTarget = true; }
+			set { target = value; hasTarget = true; pending = true; }
 		}
 
-		public float remainingDistance => hasTarget ? Vector3.Distance(transform.position, target) : 0;
+		public float remainingDistance => hasTarget && !pending ? Vector3.Distance(transform.position, target) : 0;
 
 		public void SetDestination(Vector3 target) { destination = target; }
 	}
