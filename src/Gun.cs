@@ -34,8 +34,6 @@ public class Gun : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		playerInputs inputScript = GameObject.Find("Player").GetComponent<playerInputs>();
-		playerMovements movementsScript = GameObject.Find("Player").GetComponent<playerMovements>();
 		// Only yaw turns the hold offset, so looking up or down never shifts the gun's height or
 		// side position.
 		transform.position = cameraObject.transform.position + Quaternion.Euler(0f,targetYRotation,0f) * new Vector3(holdSide * ratioHipHold, holdHeight,0f);

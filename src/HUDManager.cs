@@ -17,12 +17,12 @@ public class HUDManager : MonoBehaviour {
 	void Update () {
 		counter = GameObject.Find("Player").GetComponent<Player>().transCounter;
 		scoreLabel.text = "SCORE: " + p.currentScore;
-		transLabel.text = string.Empty + GameObject.Find("Player").GetComponent<Player>().transCounter;
+		transLabel.text = GameObject.Find("Player").GetComponent<Player>().transCounter.ToString();
 		// The multiplier label shows only above x1 and is hidden at exactly 1.
 		if(p.scoreMultiplier > 1){
 			multiplierLabel.enabled = true;
 			multiplierLabel.gameObject.GetComponent<Animator>().enabled = true;
-			multiplierLabel.text = string.Empty + "x" + p.scoreMultiplier;
+			multiplierLabel.text = "x" + p.scoreMultiplier;
 		}
 
 		if(p.scoreMultiplier == 1){

@@ -21,7 +21,7 @@ public class MAPManager : MonoBehaviour {
 	public void Generate(){
 		for(int i = 0; i < x; i++){
 			for(int k = 0; k < y; k++){
-				int random = (int)UnityEngine.Random.Range(0, Prefabs.Length);
+				int random = UnityEngine.Random.Range(0, Prefabs.Length);
 				Instantiate(Prefabs[random], new Vector3(i * 100, 0, k * 100), Prefabs[random].transform.rotation);
 			}
 		}

@@ -58,11 +58,9 @@ public class Player : MonoBehaviour
 		playSound(scoreClip,0.5F);
 		tempCount = 0;
 		temp = 0;
-		int value2 = 0;
 		// The integer Range excludes its upper bound, so the multiplier grows on about half of the
 		// hits.
-		value2 =  Random.Range(0,2);
-		if(value2 == 1){
+		if(Random.Range(0,2) == 1){
 			scoreMultiplier++;
 			multiLabel.GetComponent<Animator>().SetBool("Add", true);
 			StartCoroutine(disableAnimation());

@@ -38,8 +38,7 @@ public class State : MonoBehaviour
 
     public void changeMaterials()
     {
-        int index = 0;
-        index = Random.Range(0, transMaterial.Length); 
+        int index = Random.Range(0, transMaterial.Length);
         GetComponent<MeshRenderer>().material = transMaterial[index];
     }
 
