@@ -3,13 +3,13 @@ using UnityEngine;
 public class Church : MonoBehaviour {
 
 	public Animator an1, an2, an3, an4;
-	private bool playerPos, doorsState, churchState;
-	private int i;
+	private bool playerInside, doorsState, churchState;
+	private int openFrames;
 
 
 	// Use this for initialization
 	void Start () {
-		playerPos = false;
+		playerInside = false;
 		doorsState = false;
 		churchState = true;
 	}
@@ -18,23 +18,23 @@ public class Church : MonoBehaviour {
 	void Update () {
 		// Counts frames, not seconds, while the doors are open and the player is outside. The 5 *
 		// 70 = 350 frame limit is about 5 seconds at 70 fps.
-		if( !churchState && !playerPos){ i++;
-			if( i > (5 * 70)){
+		if( !churchState && !playerInside){ openFrames++;
+			if( openFrames > (5 * 70)){
 				CloseDoors();
-				i = 0;
+				openFrames = 0;
 			}
 		}
 	}
 
 	void OnTriggerEnter(Collider col){
 		if(col.tag == "Player"){
-			playerPos = true;
+			playerInside = true;
 		}
 	}
 
 	void OnTriggerExit(Collider col){
 		if(col.tag == "Player"){
-			playerPos = false;
+			playerInside = false;
 		}
 	}
 

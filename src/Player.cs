@@ -10,13 +10,13 @@ public class Player : MonoBehaviour
 	public int scoreMultiplier = 1;
 	/// <summary>
 	/// Both counters count frames, not seconds. The multiplier resets after 200 frames without a
-	/// score. Because tempCount is an int that must exceed 1.5, the meter drops every 2 frames, so
-	/// a full 100 lasts about 200 frames.
+	/// score. Because framesSinceCount is an int that must exceed 1.5, the meter drops every 2
+	/// frames, so a full 100 lasts about 200 frames.
 	/// </summary>
-	int secondsBetweenScore = 200;
-	float secondsBetweenCount = 1.5f;
+	int framesBetweenScore = 200;
+	float framesBetweenCount = 1.5f;
 	public Gun currentGun;
-	private int temp, tempCount;
+	private int framesSinceScore, framesSinceCount;
 	private GameObject multiLabel;
 	public float transCounter = 100f;
 	[SerializeField] private AudioClip[] comboClip, scoreClip, endComboClip;
@@ -32,13 +32,13 @@ public class Player : MonoBehaviour
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.Mouse0) && GameObject.Find("Manager").GetComponent<TRANSManager>().globalTrans && currentGun)
 			currentGun.Shoot();
-		temp++;
-		tempCount++;
-		if(GameObject.Find("Manager").GetComponent<TRANSManager>().globalTrans && tempCount > secondsBetweenCount){
+		framesSinceScore++;
+		framesSinceCount++;
+		if(GameObject.Find("Manager").GetComponent<TRANSManager>().globalTrans && framesSinceCount > framesBetweenCount){
 			transCounter--;
-			tempCount = 0;
+			framesSinceCount = 0;
 		}
-		if(temp > secondsBetweenScore) scoreMultiplier = 1;
+		if(framesSinceScore > framesBetweenScore) scoreMultiplier = 1;
 		// Ending the frenzy zeroes the score, spawns a new candy and refills the meter to 100.
 		if(transCounter <= 0 && GameObject.Find("Manager").GetComponent<TRANSManager>().globalTrans){
 			GameObject.Find("Manager").GetComponent<TRANSManager>().globalTrans = false;
@@ -56,8 +56,8 @@ public class Player : MonoBehaviour
 		transCounter += 45;
 		if(transCounter >= 100f) transCounter = 100f;
 		playSound(scoreClip,0.5F);
-		tempCount = 0;
-		temp = 0;
+		framesSinceCount = 0;
+		framesSinceScore = 0;
 		// The integer Range excludes its upper bound, so the multiplier grows on about half of the
 		// hits.
 		if(Random.Range(0,2) == 1){
