@@ -118,11 +118,13 @@ namespace UnityEngine {
 				var body = g.GetComponent<Rigidbody>();
 				if (body) g.transform.position += body.velocity * Time.deltaTime;
 				var agent = g.GetComponent<NavMeshAgent>();
-				if (agent && agent.enabled) agent.pending = false;
-				if (agent && agent.enabled && agent.remainingDistance > 0) {
-					var left = agent.destination - g.transform.position;
-					float reach = agent.speed * Time.deltaTime;
-					g.transform.position += left.magnitude <= reach ? left : left.normalized * reach;
+				if (agent && agent.enabled) {
+					agent.pending = false;
+					if (agent.remainingDistance > 0) {
+						var left = agent.destination - g.transform.position;
+						float reach = agent.speed * Time.deltaTime;
+						g.transform.position += left.magnitude <= reach ? left : left.normalized * reach;
+					}
 				}
 			}
 			var colliders = live.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
